@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing to Tile.
+/// </summary>
+public class TileTeste : Tile {
+
+}
