@@ -23,7 +23,7 @@ static class Program {
 		for (long frame = 1; !Engine.quit; frame++) {
 			string command;
 			while (commands.TryDequeue(out command))
-				Command(command.Split(' ', StringSplitOptions.RemoveEmptyEntries));
+				Command(command);
 			if (ended && commands.IsEmpty)
 				break;
 			Engine.Frame(1 / 60f);
@@ -34,7 +34,8 @@ static class Program {
 		Network.Disconnect();
 	}// end Main
 
-	static void Command(string[] words) {
+	internal static void Command(string line) {
+		string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		float x, y;
 		KeyCode key;
 		if (words.Length == 3 && words[0] == "tap") {
