@@ -38,6 +38,15 @@ static class Play {
 	public static void Type(string command) {
 		Program.Command(command);
 		Run(0.1f);
+		Assert.DoesNotContain("Error:", output.ToString());
+	}
+
+	// A new game through the menus.
+	public static Jogo Game(params string[] taps) {
+		Start();
+		foreach (string tap in taps)
+			Type(tap);
+		return Jogo.Instance();
 	}
 
 	public static T Find<T>() where T : Component {
