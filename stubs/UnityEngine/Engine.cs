@@ -83,8 +83,14 @@ namespace UnityEngine {
 			return all;
 		}// end All
 
+		// Called by every tile each frame through Camera.mainCamera, so it stops at the first match.
 		internal static Component Find(string type) {
-			return All<Component>().FirstOrDefault(c => c.GetType().Name == type);
+			foreach (GameObject go in scene)
+				if (go.activeInHierarchy)
+					foreach (Component c in go.components)
+						if (c.GetType().Name == type)
+							return c;
+			return null;
 		}// end Find
 
 		internal static MethodInfo Method(System.Type type, string name, int args) {
