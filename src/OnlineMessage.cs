@@ -43,9 +43,14 @@ public class OnlineMessage : MonoBehaviour {
 	
 	void OnFailedToConnect(NetworkConnectionError error) {
 		Debug.Log("Could not connect to server: "+ error);
-		// Retries immediately after each failure, with no limit.
-		OnlineManager.Instance().ChangeStatus(OnlineManager.STATUS_AGUARDANDO_JOGADOR);
-		TryConnectReplay();
+		if (MultiplayerSelect.replay) {
+			// Retries immediately after each failure, with no limit.
+			OnlineManager.Instance().ChangeStatus(OnlineManager.STATUS_AGUARDANDO_JOGADOR);
+			TryConnectReplay();
+		} else {
+			// A listed room that could not be joined: back to matchmaking, which hosts when no room is free.
+			OnlineManager.Instance ().Initialize ("com.selridor.diamondrush", 2);
+		}
 	}// end OnFailedToConnect
 	
 	void OnChangeEvent(TheEvent e) {

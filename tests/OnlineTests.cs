@@ -127,15 +127,18 @@ public class OnlineTests {
 	}
 
 	[Fact]
-	public void AFailedConnectionWaitsForAPlayerAndTriesAgain() {
+	public void AFailedConnectionGoesBackToMatchmakingAndHostsOnceTheRoomIsGone() {
 		TcpListener gone = new TcpListener(IPAddress.Loopback, 0);
 		gone.Start();
 		int port = ((IPEndPoint)gone.LocalEndpoint).Port;
 		gone.Stop();
 		Online(port, 1);
-		Play.Until(() => Regex.Matches(Play.output.ToString(), "Could not connect to server").Count > 2);
-		Assert.Equal(OnlineManager.STATUS_AGUARDANDO_JOGADOR, OnlineManager.Instance().statusAtual);
-		Assert.False(Network.isServer || Network.isClient);
+		Play.Until(() => Regex.Matches(Play.output.ToString(), "Could not connect to server").Count > 1);
+		Assert.Equal(OnlineManager.STATUS_CONECTANDO_SE_AO_SERVIDOR, OnlineManager.Instance().statusAtual);
+		File.Delete(Path.Combine(Environment.GetEnvironmentVariable("MASTER_SERVER_DIR"), Environment.ProcessId.ToString()));
+		Play.Until(() => Network.isServer);
+		Assert.Equal("Wainting for player", Status());
+		Assert.Equal(Network.port, Assert.Single(MasterServer.PollHostList()).port);
 	}
 
 	[Fact]
