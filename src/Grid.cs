@@ -36,19 +36,19 @@ public class Grid : MonoBehaviour {
 		MessageEvent messageEvent = e as MessageEvent;
 		// Messages are "kind!payload"; "positions!3;7;" carries diamond ids and "open!12" a tile
 		// id.
-		string[] recompensa = messageEvent.message.Split(new string[]{"!"}, System.StringSplitOptions.None);
+		string[] partes = messageEvent.message.Split(new string[]{"!"}, System.StringSplitOptions.None);
 		
-		if (recompensa [0] == "positions") {
+		if (partes [0] == "positions") {
 			// Rejects malformed position lists before they can index past the tile list.
-			if (recompensa.Length < 2 || !PosicoesValidas (recompensa[1]))
+			if (partes.Length < 2 || !PosicoesValidas (partes[1]))
 				return;
-			diamondPosition = recompensa[1];
+			diamondPosition = partes[1];
 			AdicionaDiamantes ();
 			if (MultiplayerSelect.replay)
 				OnlineManager.Instance().ChangeStatus(OnlineManager.STATUS_AGUARDA_MOVIMENTO_OPONENTE);
-		} else if (recompensa [0] == "open") {
+		} else if (partes [0] == "open") {
 			int id;
-			if (recompensa.Length < 2 || !int.TryParse(recompensa[1], out id))
+			if (partes.Length < 2 || !int.TryParse(partes[1], out id))
 				return;
 			for(int i=0;i<allTiles.Count;i++) {
 				if (allTiles[i].id == id) {
@@ -97,8 +97,8 @@ public class Grid : MonoBehaviour {
 		int idCount = 0;
 		for (i=0; i<rows; i++) {
 			for (j=0; j<cols; j++) {
-				GameObject tilePrince = Instantiate (tilePrefab) as GameObject;
-				Tile tileObj = tilePrince.GetComponent("Tile") as Tile;
+				GameObject tileGameObject = Instantiate (tilePrefab) as GameObject;
+				Tile tileObj = tileGameObject.GetComponent("Tile") as Tile;
 				Vector3 pos = new Vector3 (j * TILE_SIZE, i * TILE_SIZE, 0);
 				tileObj.transform.localPosition = pos;
 				tileObj.transform.parent = transform;
