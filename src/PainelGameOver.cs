@@ -41,13 +41,13 @@ public class PainelGameOver : MonoBehaviour {
 		bg.active = true;
 		btn.active = true;
 		
-		// In GAME_TYPE 2 this branch is always taken, so the win sound and stars play whoever has
+		// In GAME_MULTI this branch is always taken, so the win sound and stars play whoever has
 		// more points.
-		if(jogo.player1.pontos > jogo.player2.pontos && jogo.player1.pontos > jogo.player2ia.pontos || Jogo.GAME_TYPE == 2){
+		if(jogo.player1.pontos > jogo.player2.pontos && jogo.player1.pontos > jogo.player2ia.pontos || Jogo.GAME_TYPE == Jogo.GAME_MULTI){
 			Debug.Log("YOU WIN");
 			SoundManager.Instance().PlaySound(SoundList.WIN,false,SoundType.MUSIC);
 			
-			// In GAME_TYPE 2 with player 2 ahead or tied, the player 2 diamond is shown instead.
+			// In GAME_MULTI with player 2 ahead or tied, the player 2 diamond is shown instead.
 			if(jogo.player1.pontos > jogo.player2.pontos && jogo.player1.pontos > jogo.player2ia.pontos){
 				diamantePlayer1.active = true;
 			}else{
@@ -60,7 +60,7 @@ public class PainelGameOver : MonoBehaviour {
 			Debug.Log("YOU LOSE");
 			SoundManager.Instance().PlaySound(SoundList.LOSE,false,SoundType.MUSIC);
 			diamantePlayer2.active = true;
-			if(Jogo.GAME_TYPE == 2){
+			if(Jogo.GAME_TYPE == Jogo.GAME_MULTI){
 				star1.active	=	true;
 				star2.active	=	true;
 				youWin.active	=	true;

@@ -77,8 +77,8 @@ public class Tile : MonoBehaviour {
 	void  Update (){
 		if(clickEnabled){
 			// Input is read only on the local player's online turn, when the current player is
-			// human outside GAME_TYPE 2, or in offline GAME_TYPE 2.
-			if(Jogo.Instance().IsMyOnlineTurn() || (Jogo.GAME_TYPE != 2 && jogo.currentJogador.playerType == 1) || Jogo.GAME_TYPE == 2 && !MultiplayerSelect.isOnline){
+			// human outside GAME_MULTI, or in offline GAME_MULTI.
+			if(Jogo.Instance().IsMyOnlineTurn() || (Jogo.GAME_TYPE != Jogo.GAME_MULTI && jogo.currentJogador.playerType == 1) || Jogo.GAME_TYPE == Jogo.GAME_MULTI && !MultiplayerSelect.isOnline){
 				Ray ray = Camera.mainCamera.ScreenPointToRay (Input.mousePosition);
 				RaycastHit hit;
 				if (Physics.Raycast (ray, out hit)) {
@@ -184,7 +184,7 @@ public class Tile : MonoBehaviour {
 			}
 			// A diamond keeps the turn; only an empty cell opened by a click passes it on.
 			if(byClick){
-				if(jogo.currentJogador.playerType == 1 || Jogo.GAME_TYPE == 2){
+				if(jogo.currentJogador.playerType == 1 || Jogo.GAME_TYPE == Jogo.GAME_MULTI){
 					jogo.ChangeJogador();
 				}
 			}
@@ -195,7 +195,7 @@ public class Tile : MonoBehaviour {
 		text.Text = strNumeros;
 		if(gemaVerde){
 				if(jogo.currentJogador.playerType == 2){
-					if(Jogo.GAME_TYPE == 1){
+					if(Jogo.GAME_TYPE == Jogo.GAME_SINGLE){
 					SoundManager.Instance().PlaySound(SoundList.ACHOU_DIAMANTE_IA);
 					}else{
 						SoundManager.Instance().PlaySound(SoundList.ACHOU_DIAMANTE_PLAYER);
@@ -206,7 +206,7 @@ public class Tile : MonoBehaviour {
 				RotateCubo(ANIMATION_TYPE.GEMA_VERDE);
 			}else if(diamante){
 				if(jogo.currentJogador.playerType == 2){
-						if(Jogo.GAME_TYPE == 1){
+						if(Jogo.GAME_TYPE == Jogo.GAME_SINGLE){
 						SoundManager.Instance().PlaySound(SoundList.ACHOU_DIAMANTE_IA);
 						}else{
 							SoundManager.Instance().PlaySound(SoundList.ACHOU_DIAMANTE_PLAYER);
