@@ -21,15 +21,13 @@ public class IAPlayer : Player {
 	}// end Play
 
 	private void SelectTile() {
-		// verificar dificuldade
-		int ALWAYS_FAIL = DIFFICULTY;
 		// jogar
 		int chance = Random.Range (0, 100);
 		List<Tile> arrayToCheck = null;
 		int i = 0;
 		selectedTile = null;
 
-		if (chance > ALWAYS_FAIL) { // lance valida
+		if (chance > DIFFICULTY) { // lance valida
 			arrayToCheck = jogo.grid.certas;
 			// Prefers an unopened diamond next to an already removed tile, decrementing that
 			// tile's remaining count.

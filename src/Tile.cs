@@ -134,7 +134,6 @@ public class Tile : MonoBehaviour {
 			// The peer receives "open!" followed by the id and opens the same tile.
 			OnlineManager.Instance().SendMessage("open!"+id);		
 		}
-		Color col = new Color(1,1,0.5f,1);
 		for(int i=0;i < jogo.grid.certas.Count;i++){
 			if(jogo.grid.certas[i] == this){
 				jogo.grid.certas.RemoveAt(i);
@@ -159,19 +158,14 @@ public class Tile : MonoBehaviour {
 				jogo.outroJogador.pontos -= 1;
 				jogo.currentJogador.pontos += 1;
 				
-				col = new Color(0,1,0,1);
-				
 			}else{
 				jogo.currentJogador.pontos += 1;
-				col = jogo.currentJogador.color;
 			}	
 			// Half of the diamonds wins outright. For example, with 11 diamonds the integer half
 			// is 5, so 5 points ends the game.
 			if(jogo.currentJogador.pontos >= jogo.grid.diamantes/2){
 				jogo.TerminaJogo();
 			}
-			 
-			col = jogo.currentJogador.color;
 		}else{
 			// A cell with no neighbouring diamonds opens every neighbour, and those with zero
 			// spread further, as in Minesweeper.
