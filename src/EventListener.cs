@@ -4,13 +4,13 @@ using System.Collections.Generic;
 public class ListenerPair {
 	public string type;
 	public EventFunction listener;
-	public object _object;
+	public object owner;
 	
-	public ListenerPair( string type, EventFunction listener, object _object)
+	public ListenerPair( string type, EventFunction listener, object owner)
 	{
 		this.type = type;
 		this.listener = listener;
-		this._object = _object;
+		this.owner = owner;
 	}// end constructor
 }
 
@@ -59,7 +59,7 @@ public class EventListener : MonoBehaviour {
 		for( int i = listenerPairList.Count - 1; i >= 0; i-- ) 
 		{
 			// Pairs are stored with this listener as owner, so this only filters by event type.
-			if( listenerPairList[i].type == e.type &&  ( (object) listenerPairList[i]._object == (object)e.target ) ) 
+			if( listenerPairList[i].type == e.type &&  listenerPairList[i].owner == (object)e.target ) 
 			{
 				listenerPairList[i].listener (e);
 			}
