@@ -128,18 +128,18 @@ public class Grid : MonoBehaviour {
 	public void RandomizaDiamantes() {
 		diamondPosition = string.Empty;
 		int i = 0;
-		List<int> temp = new List<int> ();
+		List<int> idsLivres = new List<int> ();
 		int count = 0;
 		for (int y=0; y<rows; y++) {
 			for(int x=0;x<cols;x++) {
-				temp.Add (count);
+				idsLivres.Add (count);
 				count++;
 			}
 		}
 		while(i < diamantes) {
-			int randomNumber = Random.Range (0, temp.Count);
-			diamondPosition += temp[randomNumber]+";";
-			temp.RemoveAt (randomNumber);
+			int randomNumber = Random.Range (0, idsLivres.Count);
+			diamondPosition += idsLivres[randomNumber]+";";
+			idsLivres.RemoveAt (randomNumber);
 			i++;
 		}
 		// Online, diamonds are placed later, by the server on start or from its "positions"
